@@ -1,0 +1,6 @@
+using BELVEVEXBase;
+
+public class FSCheckEnd : FSBase
+{
+    public FSCheckEnd() : base(FSStateType.FSCheckEnd) { }
+}
