@@ -1,6 +1,4 @@
 using FSGameFrameWork;
-using FSGameFrameWork.Net;
-using FSProtoDataCS;
 using FSUILib;
 using System;
 using System.Collections;

@@ -29,7 +29,7 @@ public class FSDestroyBlockers : FSBase
 			return ;
 		}
 		
-		if (LevelManager.Instance.DestroyType != ENBlockerType.none) 
+		if (LevelManager.Instance.DestroyType != ENBlockerType.enNone) 
         {
 			m_Effect = EffectFactory.Instance.PopEffect (LevelManager.Instance.DestroyType);
 			m_Effect.Reset(LevelManager.Instance.ClickTiled, this.Finish);
@@ -148,6 +148,7 @@ public class FSDestroyBlockers : FSBase
 			EffectFactory.Instance.PushEffect (m_Effect, m_Effect.EffectType);
 		}
 		
+        EventDispatcher.Notify(GlobalEventsName.Events_ShowHint, destroyNum, User.Instance.GetSoundConfigData.prompt_sound_status);
         AndroidManager.ClickDisappear(destroyNum, LevelManager.Instance.IsShowPropTips);
 
         base.Finish();
