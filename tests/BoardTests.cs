@@ -70,10 +70,7 @@ public class BoardTests
     public void LastGroupEndsTheLevelAndTheSavedLevelSurvivesARestart()
     {
         TestGame game = new TestGame();
-        game.StartLevel(1);
-        game.Tap(0, 2);
-        game.Tap(0, 0);
-        game.Tap(0, 0);
+        game.PlayLevelOne();
 
         Assert.Equal(ENPlayState.enEnd, LevelManager.Instance.PlayState);
         Assert.Equal(0, game.Map.GetLastBlockerNum());
@@ -90,10 +87,7 @@ public class BoardTests
     public void NextLevelMessageStartsTheNextLevelAndReplayRebuildsIt()
     {
         TestGame game = new TestGame();
-        game.StartLevel(1);
-        game.Tap(0, 2);
-        game.Tap(0, 0);
-        game.Tap(0, 0);
+        game.PlayLevelOne();
 
         game.Send("OnReceiveLoadNextLevelDataEvent", "{'color_count_type':4,'total_coin':0,'highest_level':2}");
         PlayerLoop.Run(3f);

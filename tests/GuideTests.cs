@@ -6,14 +6,6 @@ using Xunit;
 /// </summary>
 public class GuideTests
 {
-    private static void PlayLevelOne(TestGame game)
-    {
-        game.StartLevel(1);
-        game.Tap(0, 2);
-        game.Tap(0, 0);
-        game.Tap(0, 0);
-    }
-
     [Fact]
     public void ClearSizeShowsItsHintInTheFontSetTheAppChose()
     {
@@ -35,13 +27,13 @@ public class GuideTests
     public void LevelEndShowsCongratulationsBelowThreeStarsAndWonderfulAtThree()
     {
         TestGame game = new TestGame();
-        PlayLevelOne(game);
+        game.PlayLevelOne();
         UICtrlPopupHints hints = UIManager.Instance.GetUI<UICtrlPopupHints>();
         Assert.True(hints.CongratulationsImg_obj.activeSelf);
         Assert.False(hints.WonderfulImg_obj.activeSelf);
 
         game = new TestGame(null, "GetStarTargetScoreValueList", "50,100,200");
-        PlayLevelOne(game);
+        game.PlayLevelOne();
         hints = UIManager.Instance.GetUI<UICtrlPopupHints>();
         Assert.True(hints.WonderfulImg_obj.activeSelf);
         Assert.False(hints.CongratulationsImg_obj.activeSelf);
@@ -123,7 +115,7 @@ public class GuideTests
         Assert.Equal("第3关", UIManager.Instance.GetUI<UICtrlBeginLevel>().Level_txt.text);
 
         game = new TestGame(null, "IsLastChessRewardEnable", "true");
-        PlayLevelOne(game);
+        game.PlayLevelOne();
         UICtrlEndScoreTips tips = UIManager.Instance.GetUI<UICtrlEndScoreTips>();
         Assert.Equal("剩余1个", tips.Count_txt.text);
         Assert.Equal("+500", tips.Score_txt.text);

@@ -64,6 +64,17 @@ internal class TestGame
     }
 
     /// <summary>
+    /// Plays level 1 to its end: the 3s, the 2s, then the 1s, which leaves one lone block.
+    /// </summary>
+    public void PlayLevelOne()
+    {
+        StartLevel(1);
+        Tap(0, 2);
+        Tap(0, 0);
+        Tap(0, 0);
+    }
+
+    /// <summary>
     /// A touch on the tile at row (0 = bottom), col; then frames until the board rests.
     /// </summary>
     public void Tap(int row, int col)
