@@ -23,7 +23,11 @@ internal class TestGame
     public TestGame(string prefsFile = null, params string[] answers)
     {
         PlayerLoop.Reset();
-        PrefsFile = prefsFile ?? Path.Combine(Path.GetTempPath(), "papacrush-" + Guid.NewGuid() + ".txt");
+        PrefsFile = prefsFile ?? Path.Combine(Path.GetTempPath(), "papacrush-test-prefs.txt");
+        if (prefsFile == null)
+        {
+            File.Delete(PrefsFile);
+        }
         PlayerPrefs.FilePath = PrefsFile;
         foreach (Type type in typeof(AppFacade).Assembly.GetTypes())
         {

@@ -3,7 +3,6 @@ using System;
 using System.IO;
 using System.Net.Http;
 using System.Text;
-using System.Threading.Tasks;
 
 namespace UnityEngine.Networking;
 
@@ -11,7 +10,7 @@ namespace UnityEngine.Networking;
 public class UnityWebRequest : IDisposable
 {
     private static readonly HttpClient s_http = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
-    private volatile bool m_isDone;
+    private bool m_isDone;
 
     public UnityWebRequest(string url) => this.url = url;
 
@@ -23,10 +22,11 @@ public class UnityWebRequest : IDisposable
     public string error { get; private set; }
     public long responseCode { get; private set; }
 
+    // Fetches at once (this machine only, so it is quick): the operation is done when it is returned.
     public UnityWebRequestAsyncOperation SendWebRequest()
     {
         var operation = new UnityWebRequestAsyncOperation(this);
-        Task.Run(() => Fetch(operation));
+        Fetch(operation);
         return operation;
     }
 

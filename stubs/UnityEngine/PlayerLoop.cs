@@ -73,10 +73,7 @@ public class WaitForSeconds : YieldInstruction
 
 public class AsyncOperation : YieldInstruction
 {
-    // Set from a background task by UnityWebRequest.
-    private volatile bool m_isDone;
-
-    public bool isDone { get => m_isDone; internal set => m_isDone = value; }
+    public bool isDone { get; internal set; }
 }
 
 public class Coroutine : YieldInstruction
