@@ -15,15 +15,13 @@ public class AndroidJavaObject : IDisposable
 
     // Stand-in only: method (or static field) name -> answer text.
     public static Dictionary<string, string> Answers { get; } = new();
-    // Stand-in only: every Call/CallStatic, in order, as "Method(arg1, arg2)".
+    // Stand-in only: every Call, in order, as "Method(arg1, arg2)".
     public static List<string> Calls { get; } = new();
     // Stand-in only: raised with the same text after each call is recorded.
     public static event Action<string> Called;
 
     public void Call(string methodName, params object[] args) => Record(methodName, args);
     public T Call<T>(string methodName, params object[] args) => Answer<T>(Record(methodName, args), "java.lang.NoSuchMethodError: ");
-    public void CallStatic(string methodName, params object[] args) => Record(methodName, args);
-    public T CallStatic<T>(string methodName, params object[] args) => Answer<T>(Record(methodName, args), "java.lang.NoSuchMethodError: ");
 
     // Not recorded in Calls. An AndroidJavaObject stands for the field's object, such as currentActivity.
     public T GetStatic<T>(string fieldName)

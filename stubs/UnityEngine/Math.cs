@@ -16,7 +16,6 @@ public struct Vector2
     }
 
     public static Vector2 zero => new Vector2(0, 0);
-    public static Vector2 one => new Vector2(1, 1);
     public float magnitude => ((Vector3)this).magnitude;
     public Vector2 normalized => ((Vector3)this).normalized;
 
@@ -58,8 +57,6 @@ public struct Vector3
     public static Vector3 one => new Vector3(1, 1, 1);
     public static Vector3 right => new Vector3(1, 0, 0);
     public static Vector3 left => new Vector3(-1, 0, 0);
-    public static Vector3 up => new Vector3(0, 1, 0);
-    public static Vector3 down => new Vector3(0, -1, 0);
     public float sqrMagnitude => x * x + y * y + z * z;
     public float magnitude => (float)Math.Sqrt(sqrMagnitude);
     public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
@@ -120,8 +117,6 @@ public struct Color
     }
 
     public static Color white => new Color(1, 1, 1);
-    public static Color black => new Color(0, 0, 0);
-    public static Color clear => new Color(0, 0, 0, 0);
 }
 
 public static class Mathf

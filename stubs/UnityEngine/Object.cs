@@ -113,7 +113,6 @@ public class GameObject : Object
     public T GetComponent<T>() => m_components.OfType<T>().FirstOrDefault();
     public Component GetComponent(Type type) => m_components.FirstOrDefault(type.IsInstanceOfType);
     public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Tree(!includeInactive).SelectMany(go => go.m_components).OfType<T>().ToArray();
-    public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
     public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
     public Component AddComponent(Type type)
@@ -206,7 +205,6 @@ public class Component : Object
     public T GetComponent<T>() => m_gameObject.GetComponent<T>();
     public Component GetComponent(Type type) => m_gameObject.GetComponent(type);
     public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_gameObject.GetComponentsInChildren<T>(includeInactive);
-    public T GetComponentInChildren<T>() => m_gameObject.GetComponentInChildren<T>();
 
     internal void DestroyComponent()
     {
@@ -237,7 +235,7 @@ public class MonoBehaviour : Behaviour
 {
     internal enum Message
     {
-        Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy
+        Awake, OnEnable, Start, FixedUpdate, Update, OnDisable, OnDestroy
     }
 
     private static readonly Dictionary<Type, MethodInfo[]> s_messages = new();
@@ -254,7 +252,6 @@ public class MonoBehaviour : Behaviour
         return null;
     }
 
-    public void StopCoroutine(Coroutine routine) => routine?.Stop(this);
     public void StopAllCoroutines() => Coroutine.StopAll(this);
 
     internal bool IsLive => m_live && !m_destroyed;
@@ -287,7 +284,7 @@ public class MonoBehaviour : Behaviour
         Send(Message.Start);
     }
 
-    // FixedUpdate, Update or LateUpdate, for live components that have started.
+    // FixedUpdate or Update, for live components that have started.
     internal void Run(Message message)
     {
         if (IsLive && m_started)

@@ -30,7 +30,6 @@ public static class PlayerLoop
         Snapshot().ForEach(mb => mb.Run(MonoBehaviour.Message.FixedUpdate));
         Snapshot().ForEach(mb => mb.Run(MonoBehaviour.Message.Update));
         Coroutine.ResumeAll();
-        Snapshot().ForEach(mb => mb.Run(MonoBehaviour.Message.LateUpdate));
         Input.EndFrame();
     }
 
@@ -120,12 +119,6 @@ public class Coroutine : YieldInstruction
                 c.Step();
         }
         s_running.RemoveAll(c => c.m_done);
-    }
-
-    internal void Stop(MonoBehaviour owner)
-    {
-        if (ReferenceEquals(owner, m_owner))
-            Finish();
     }
 
     private void Finish()

@@ -49,7 +49,6 @@ public static class PlayerPrefs
     public static int GetInt(string key) => GetInt(key, 0);
     public static int GetInt(string key, int defaultValue) => Values.TryGetValue(key, out int value) ? value : defaultValue;
     public static void SetInt(string key, int value) => Values[key] = value;
-    public static bool HasKey(string key) => Values.ContainsKey(key);
 
     public static void Save()
     {
@@ -93,7 +92,6 @@ public static class Input
     public static Vector3 mousePosition { get; private set; }
 
     public static bool GetMouseButtonDown(int button) => button == 0 && s_down.Contains(k_Mouse);
-    public static bool GetMouseButton(int button) => GetMouseButtonDown(button);
     public static bool GetKeyDown(KeyCode key) => s_down.Contains(key);
 
     // Stand-in only: mouse button 0 goes down at screenPosition.
