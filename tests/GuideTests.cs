@@ -97,6 +97,23 @@ public class GuideTests
     }
 
     [Fact]
+    public void WelfareGuideClosesOnTheNextTouchAndLaterGuidesShowAgain()
+    {
+        TestGame game = new TestGame();
+        game.StartLevel(1);
+        game.Send("OnReceiveNewUserWelfarEvent", "{'new_user_welfare_target':5,'is_need_guide':true}");
+        Assert.True(game.Hud.NewuserWelfareGuideRoot_obj.activeSelf);
+
+        game.Tap(0, 6);
+        PlayerLoop.Run(1.1f);
+
+        Assert.False(game.Hud.NewuserWelfareGuideRoot_obj.activeSelf);
+        Assert.Equal(ENGuideType.enNone, User.Instance.GuideType);
+        game.Send("OnShowHandGuideDataEvent", "{'show_type':2}");
+        Assert.Contains("ShowHandGuideSuccess(2)", game.Calls);
+    }
+
+    [Fact]
     public void IdleBoardPlaysTipsOnAGroupThatCanBeCleared()
     {
         TestGame game = new TestGame();

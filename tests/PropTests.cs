@@ -93,4 +93,26 @@ public class PropTests
         again.Tap(0, 0);
         Assert.Null(UIManager.Instance.GetUI<UICtrlEffectGuid>());
     }
+
+    [Fact]
+    public void BombSetsOffAPropInItsBlastAndScoresBothAsProps()
+    {
+        TestGame game = new TestGame();
+        game.StartLevel(2);
+        game.Tap(0, 5);
+        game.Click("Close_btn");
+        game.Tap(0, 6);
+        Assert.Equal(102, game.Id(0, 6));
+        int before = game.Map.GetLastBlockerNum();
+        int score = LevelManager.Instance.CurLevelCore;
+
+        game.Tap(0, 5);
+
+        int cleared = before - game.Map.GetLastBlockerNum();
+        Assert.True(cleared > 9);
+        Assert.Contains("ClickDisappear(" + cleared + ", false)", game.Calls);
+        Assert.Equal(score + 5 * (cleared - 2) * (cleared - 2) + 2 * 100, LevelManager.Instance.CurLevelCore);
+        Assert.Equal(0, LevelManager.Instance.CurEffectCount);
+        Assert.Empty(LevelManager.Instance.Effects);
+    }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -10,12 +11,17 @@ public class EffectArea : EffectBase
 
 	float m_Timer;
 	bool m_IsFinish;
+	/// <summary>
+	/// 炸到的特效方块各自启动的特效
+	/// </summary>
+	List<EffectBase> m_Chains = new List<EffectBase> ();
 
 	override public void Reset (Tiled orgin, Action callback)
 	{
 		base.Reset (orgin, callback);
 		m_Timer = 0;
 		m_IsFinish = false;
+		m_Chains.Clear ();
 		m_EffectType = ENBlockerType.enArea;
 	}
 
@@ -31,6 +37,8 @@ public class EffectArea : EffectBase
 					continue;
 				if (tiled == m_Orgin)
 					m_IsRecordSelf = true;
+				else if (tiled.Blocker.IsEffectBlocker ())
+					LevelManager.Instance.DestroyEffectTileds.Add (tiled);
 				else
 					LevelManager.Instance.DestroyBaseTileds.Add (tiled);
 				m_Blockers.Add (tiled.Blocker);
@@ -38,9 +46,19 @@ public class EffectArea : EffectBase
 				tiled.Blocker.MarkDestroy (m_EffectType);
 				if (!LevelManager.Instance.DestroyCols.Contains (col))
 					LevelManager.Instance.DestroyCols.Add (col);
+				if (tiled != m_Orgin && tiled.Blocker.IsEffectBlocker ()) {
+					EffectBase chain = EffectFactory.Instance.PopEffect (tiled.Blocker.BlockerType);
+					chain.Reset (tiled, null);
+					m_Chains.Add (chain);
+				}
 			}
 		}
 		SetDestroyInfo ();
+		// 范围内的方块都标记后，炸到的特效方块再生效
+		for (int i = 0; i < m_Chains.Count; i++) {
+			m_Chains [i].OnStart ();
+			LevelManager.Instance.Effects.Add (m_Chains [i]);
+		}
 	}
 
 	public override void Tick ()
@@ -50,9 +68,20 @@ public class EffectArea : EffectBase
 		m_Timer += Time.deltaTime;
 		if (m_Timer < BANG_TIME)
 			return;
-		m_IsFinish = true;
 		for (int i = 0; i < m_Blockers.Count; i++) {
-			m_Blockers [i].Destroy ();
+			// 导弹方块启动时已自行销毁
+			if (m_Blockers [i].SelfTiled != null)
+				m_Blockers [i].Destroy ();
+		}
+		m_Blockers.Clear ();
+		for (int i = 0; i < m_Chains.Count; i++) {
+			if (!m_Chains [i].IsFinish ())
+				return;
+		}
+		m_IsFinish = true;
+		for (int i = 0; i < m_Chains.Count; i++) {
+			LevelManager.Instance.Effects.Remove (m_Chains [i]);
+			EffectFactory.Instance.PushEffect (m_Chains [i], m_Chains [i].EffectType);
 		}
 		if (m_CallBack != null)
 			m_CallBack ();

@@ -69,7 +69,7 @@ public class TiledMapTouchHelper
 		// 新手引导只能点引导的方块
 		if (guideType == ENGuideType.enLevel && !LevelManager.Instance.DestroyBaseTileds.Contains (tiled))
 			return;
-		if (guideType == ENGuideType.enLevel || guideType == ENGuideType.enRedPacket || guideType == ENGuideType.enCoin) {
+		if (guideType == ENGuideType.enLevel || guideType == ENGuideType.enRedPacket || guideType == ENGuideType.enCoin || guideType == ENGuideType.enNewuerWelfare) {
 			User.Instance.GuideType = ENGuideType.enNone;
 			EventDispatcher.Notify (GlobalEventsName.Events_CloseGuide);
 		}
