@@ -37,20 +37,18 @@ public class EffectArea : EffectBase
 					continue;
 				if (tiled == m_Orgin)
 					m_IsRecordSelf = true;
-				else if (tiled.Blocker.IsEffectBlocker ())
+				else if (tiled.Blocker.IsEffectBlocker ()) {
 					LevelManager.Instance.DestroyEffectTileds.Add (tiled);
-				else
+					EffectBase chain = EffectFactory.Instance.PopEffect (tiled.Blocker.BlockerType);
+					chain.Reset (tiled, null);
+					m_Chains.Add (chain);
+				} else
 					LevelManager.Instance.DestroyBaseTileds.Add (tiled);
 				m_Blockers.Add (tiled.Blocker);
 				SetAttachmentType (tiled);
 				tiled.Blocker.MarkDestroy (m_EffectType);
 				if (!LevelManager.Instance.DestroyCols.Contains (col))
 					LevelManager.Instance.DestroyCols.Add (col);
-				if (tiled != m_Orgin && tiled.Blocker.IsEffectBlocker ()) {
-					EffectBase chain = EffectFactory.Instance.PopEffect (tiled.Blocker.BlockerType);
-					chain.Reset (tiled, null);
-					m_Chains.Add (chain);
-				}
 			}
 		}
 		SetDestroyInfo ();
