@@ -293,6 +293,7 @@ public class UICtrlGame : UICtrlBase
 
     public void OnReLoadingGame()
     {
+        Destroy(m_curUserHeadIcon);
         m_curUserHeadIcon = null;
     }
 
@@ -374,11 +375,12 @@ public class UICtrlGame : UICtrlBase
         if (!request.isNetworkError)
         {
 
-            m_curUserHeadIcon = new Texture2D(m_headWidth, m_headHeight);
+            Destroy(m_curUserHeadIcon);
             m_curUserHeadIcon = texDl.texture;
             HeadImg.texture = m_curUserHeadIcon;
             HeadImg.color = Color.white;
         }
+        request.Dispose();
     }
 
     public void OnQuitGame()
@@ -784,6 +786,7 @@ public class UICtrlGame : UICtrlBase
 
         EventDispatcher.RemoveListener<double>(GlobalEventsName.Events_Receive_RefreshRedPacketValue, RefreshRedPacketValue);
 
+        EventDispatcher.RemoveListener(GlobalEventsName.Events_Receive_OnGetSoundConfigEvent, OnGetSoundConfig);
         EventDispatcher.RemoveListener(GlobalEventsName.Events_Receive_OnGetRankInfoEvent, OnReceiveRankSystemEvent);
         EventDispatcher.RemoveListener(GlobalEventsName.Events_Receive_OnRefreshDailyChestEvent, OnRefreshDailyChestEvent);
         EventDispatcher.RemoveListener(GlobalEventsName.Events_Receive_OnMultipleEnterEvent, OnReceiveMultipleEnterEvent);

@@ -239,6 +239,7 @@ public class LevelManager
                 }
                 catch (Exception ex)
                 {
+                    m_starScoreList.Clear();
                     m_starScoreList.Add(1000);
                     m_starScoreList.Add(2000);
                     m_starScoreList.Add(3000);

@@ -51,6 +51,11 @@ public class UICtrlPopupHints : UICtrlBase
         {
             Hints[i].SetActive(false);
         }
+
+        for (int i = 0; i < Hints_b.Length; i++)
+        {
+            Hints_b[i].SetActive(false);
+        }
     }
 
     protected override void AddEvents()
