@@ -163,8 +163,6 @@ public class UICtrlGame : UICtrlBase
     public Text ReceiveMoneyCount_txt;
 
     private Texture2D m_curUserHeadIcon;
-    private int m_headWidth = 88;
-    private int m_headHeight = 88;
     private Color DIANDIANXIAO_SCORE_COLOR = new Color(0.97f, 0.85f, 0.43f, 0.76f);
     private Color BEIKEDIANDIANXIAO_SCORE_COLOR = new Color(0.82f, 0.14f, 0f, 0.76f);
     private Color DIANDIANXIAO_LEVEL_TXT_COLOR = new Color(255f / 255, 255f / 255, 255f / 255, 255f / 255);
