@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Board play: taps, clears, falling, the end check, the level end and the next level (issue 4).
+/// Board play: taps, clears, falling, the end check, the level end and the next level.
 /// Level 1 is the small first layout:
 ///   2 2 3 3 1 . .
 ///   2 2 3 3 1 1 4

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Attachments on blocks and the collect flights: red packet, coin, daily chest, piggy bank, quick coin (issue 6).
+/// Attachments on blocks and the collect flights: red packet, coin, daily chest, piggy bank, quick coin.
 /// </summary>
 public class CollectTests
 {

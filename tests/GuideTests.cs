@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Popup hints, guides and the level's begin and end screens (issue 8).
+/// Popup hints, guides and the level's begin and end screens.
 /// </summary>
 public class GuideTests
 {

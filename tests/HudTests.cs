@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The HUD: the app's messages, the buttons and the sound settings (issue 7).
+/// The HUD: the app's messages, the buttons and the sound settings.
 /// </summary>
 public class HudTests
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Props: composed by a big clear, fired by a tap (issue 5). Level 2's bottom rows hold a group of six 1s
+/// Props: composed by a big clear, fired by a tap. Level 2's bottom rows hold a group of six 1s
 /// (row 0, cols 0-5), eight 2s (rows 0-1, cols 6-9) and ten 3s (rows 2-3, cols 5-9).
 /// </summary>
 public class PropTests

@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The start, the Android bridge and the framework (issues 2 and 3).
+/// The start, the Android bridge and the framework.
 /// </summary>
 public class StartTests
 {
