@@ -13,7 +13,7 @@ public class UICtrlGame : UICtrlBase
     private const string BOX_FLY_CLIP_NAME = "Anim_boxfly";
     private const float TOP_GROUP_ORI_Y_POS = -63;
     private const float MIDDLE_GROUP_ORI_Y_POS = -378.03f;
-    private const int WEAK_GUIDE_TYPE_BASE = 100;
+    public const int WEAK_GUIDE_TYPE_BASE = 100;
 
     public GameObject Root;
 

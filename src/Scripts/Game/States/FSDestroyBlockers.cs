@@ -110,7 +110,7 @@ public class FSDestroyBlockers : FSBase
 		int blockerNum = LevelManager.Instance.DestroyBaseTileds.Count;
 		int destroyNum = blockerNum + effectNum;
 		//用玩家消除数计算分数
-		int add = (5 * blockerNum * blockerNum + LevelManager.Instance.DesEffectScore * effectNum) * User.Instance.EffectOptimizeInfoData.score_multiple;
+		int add = (LevelManager.DES_BASE_SCORE * blockerNum * blockerNum + LevelManager.Instance.DesEffectScore * effectNum) * User.Instance.EffectOptimizeInfoData.score_multiple;
 		if (User.Instance.EffectOptimizeInfoData.click_number_switch) {
 			var ef = ResourcePool.Instance.Pop(GlobalResPath.EffectShowScore);
 			ef.transform.position = LevelManager.Instance.ClickTiled.Position;
@@ -122,7 +122,7 @@ public class FSDestroyBlockers : FSBase
 		{
 			LevelManager.Instance.AddCore (add);
 			//分指数飞
-			LevelManager.Instance.ShowCore (LevelManager.Instance.DestroyBaseTileds, LevelManager.Instance.DestroyEffectTileds, 5 * blockerNum, LevelManager.Instance.DesEffectScore);
+			LevelManager.Instance.ShowCore (LevelManager.Instance.DestroyBaseTileds, LevelManager.Instance.DestroyEffectTileds, LevelManager.DES_BASE_SCORE * blockerNum, LevelManager.Instance.DesEffectScore);
 			EventDispatcher.Notify (GlobalEventsName.Events_DestroyBlokcer);
 		}
 		// 破坏完成之后再执行检查道具生效

@@ -58,7 +58,7 @@ public class TiledMapTouchHelper
 	void OnTouch (Vector3 screenPos)
 	{
 		ENGuideType guideType = User.Instance.GuideType;
-		if ((int)guideType > 100) {
+		if ((int)guideType > UICtrlGame.WEAK_GUIDE_TYPE_BASE) {
 			// 弱引导显示时的下一次点击关闭它
 			User.Instance.GuideType = ENGuideType.enNone;
 			EventDispatcher.Notify (GlobalEventsName.Events_OnWeakGuideChecked);

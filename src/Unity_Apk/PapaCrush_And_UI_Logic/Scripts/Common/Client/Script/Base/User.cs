@@ -472,9 +472,9 @@ public class User
     public void OnShowHandGuideDataEvent(string jsonData)
     {
         m_ShowHandGuideData = JsonConvertHelper.Convert<ShowHandGuideData>(jsonData);
-        if (m_GuideType == ENGuideType.enNone && (100 + m_ShowHandGuideData.show_type) != (int)ENGuideType.enRefreshDailyChest)
+        if (m_GuideType == ENGuideType.enNone && (UICtrlGame.WEAK_GUIDE_TYPE_BASE + m_ShowHandGuideData.show_type) != (int)ENGuideType.enRefreshDailyChest)
         {
-            m_GuideType = (ENGuideType)(100 + m_ShowHandGuideData.show_type);
+            m_GuideType = (ENGuideType)(UICtrlGame.WEAK_GUIDE_TYPE_BASE + m_ShowHandGuideData.show_type);
             EventDispatcher.Notify(GlobalEventsName.Events_Receive_OnShowHandGuide);
         }
 

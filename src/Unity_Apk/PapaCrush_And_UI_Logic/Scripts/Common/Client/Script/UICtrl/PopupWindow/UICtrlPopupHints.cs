@@ -114,7 +114,7 @@ public class UICtrlPopupHints : UICtrlBase
     {
       
         //是否使用新版ui飘字
-        bool isNewFontUi = User.Instance.EffectOptimizeInfoData.font_type == 2;
+        bool isNewFontUi = (ENFontType)User.Instance.EffectOptimizeInfoData.font_type == ENFontType.enNew;
 
         if (m_CurShow != null && m_CurShow.activeSelf)
         {
