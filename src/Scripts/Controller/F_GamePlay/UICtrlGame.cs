@@ -311,8 +311,7 @@ public class UICtrlGame : UICtrlBase
         }
         User.Instance.MaxLevel = User.Instance.GameStatusData.highest_level;
         RefreshInfoGroupDisplay();
-        var coinDesNum = User.Instance.GameStatusData.coin_value;
-        var coinNum = coinDesNum.ToString();
+        var coinNum = User.Instance.GameStatusData.coin_value.ToString();
         Coin_Text.text = coinNum;
         SetMoneyTxt(User.Instance.GameStatusData.coin_value);
 
@@ -987,11 +986,11 @@ public class UICtrlGame : UICtrlBase
         float progress = 0;
         if (starNum >= 2)
         {
-            progress = m_oneStarScoreScale + m_twoStarScoreScale + m_threeStarScoreScale * (LevelManager.Instance.CurLevelCore - LevelManager.Instance.StarScoreList[1]) / (float)(LevelManager.Instance.StarScoreList[2] - LevelManager.Instance.StarScoreList[1]);
+            progress = m_oneStarScoreScale + m_twoStarScoreScale + m_threeStarScoreScale * (LevelManager.Instance.CurLevelCore - LevelManager.Instance.StarScoreList[1]) / (LevelManager.Instance.StarScoreList[2] - LevelManager.Instance.StarScoreList[1]);
         }
         else if (starNum >= 1)
         {
-            progress = m_oneStarScoreScale + m_twoStarScoreScale * (LevelManager.Instance.CurLevelCore - LevelManager.Instance.StarScoreList[0]) / (float)(LevelManager.Instance.StarScoreList[1] - LevelManager.Instance.StarScoreList[0]);
+            progress = m_oneStarScoreScale + m_twoStarScoreScale * (LevelManager.Instance.CurLevelCore - LevelManager.Instance.StarScoreList[0]) / (LevelManager.Instance.StarScoreList[1] - LevelManager.Instance.StarScoreList[0]);
         }
         else if (starNum >= 0)
         {

@@ -97,8 +97,7 @@ public class EffectSquare : EffectBase
                 SquareCrushBehaviour effect = obj.GetComponent<SquareCrushBehaviour>();
                 m_SquareCrushList.Add(effect);
                 OnSetFlyEffectData(m_SquareCrushList[i], m_FlyBlocker[i].SelfTiled, i);
-				var tempLift = m_SquareCrushList [i].IsLeftCenter;
-				m_LeftCount += tempLift ? 1 : 0;
+				m_LeftCount += m_SquareCrushList [i].IsLeftCenter ? 1 : 0;
 				if (m_LeftCount == 3 || (i == 2 && m_LeftCount == 0)) {
 					m_SquareCrushList [i].IsLeftCenter = true;
 				} else {

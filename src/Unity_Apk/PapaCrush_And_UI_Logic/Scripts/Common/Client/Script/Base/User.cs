@@ -314,7 +314,7 @@ public class User
 
         m_GameStatusData = JsonConvertHelper.Convert<GameStatusData>(jsonData);
 
-        m_ColorNum = (int)m_GameStatusData.color_count_type;
+        m_ColorNum = m_GameStatusData.color_count_type;
 
 
         m_IsReceivedData = true;

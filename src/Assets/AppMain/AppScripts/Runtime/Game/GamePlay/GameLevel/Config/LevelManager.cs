@@ -763,12 +763,11 @@ public class LevelManager
             FlyAnimationBase fs = go.GetComponent<FlyAnimationBase>();
             go.transform.position = tileds[i].Position;
             go.SetActive(true);
-            var j = i;
             CollectData data = new CollectData()
             {
                 StartPos = tileds[i].Position,
                 EndPos = FlyEnd,
-                WaitFly = 0.15f + j * 0.05f,
+                WaitFly = 0.15f + i * 0.05f,
                 NeedArrive = true,
                 CallBack = () =>
                 {
