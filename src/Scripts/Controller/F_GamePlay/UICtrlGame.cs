@@ -190,7 +190,7 @@ public class UICtrlGame : UICtrlBase
     private float m_taskwaitTime;
 
     private bool m_RedPacketRainTimecountSwitch;
-    private double m_RedPacketTotolSeconds;
+    private double m_RedPacketTotalSeconds;
 
     private bool m_bonusDogsSwitch;
     private float m_bonusDogsWaitTimer;
@@ -427,10 +427,10 @@ public class UICtrlGame : UICtrlBase
         }
         if (m_RedPacketRainTimecountSwitch)
         {
-            if (m_RedPacketTotolSeconds >= 0)
+            if (m_RedPacketTotalSeconds >= 0)
             {
-                RedPackageRain_TimeCount_txt.text = TimeUtils.GetFormatCountDownStr(m_RedPacketTotolSeconds);
-                m_RedPacketTotolSeconds -= Time.deltaTime;
+                RedPackageRain_TimeCount_txt.text = TimeUtils.GetFormatCountDownStr(m_RedPacketTotalSeconds);
+                m_RedPacketTotalSeconds -= Time.deltaTime;
             }
             else
             {
@@ -661,7 +661,7 @@ public class UICtrlGame : UICtrlBase
         EventDispatcher.AddListener(GlobalEventsName.Events_EnterGame, OnEnterGame);
         EventDispatcher.AddListener(GlobalEventsName.Events_ReLoadingGame, OnReLoadingGame);
         EventDispatcher.AddListener(GlobalEventsName.Events_CloseGuide, CloseGuide);
-        EventDispatcher.AddListener(GlobalEventsName.Events_DestroyBlokcer, OnBlockerDestroy);
+        EventDispatcher.AddListener(GlobalEventsName.Events_DestroyBlocker, OnBlockerDestroy);
         EventDispatcher.AddListener(GlobalEventsName.Events_Receive_ShowFloatTreasureBox, ShowFloatTreasureBox);
         EventDispatcher.AddListener<long>(GlobalEventsName.Events_Receive_RefreshCoinValue, RefreshCoinValue);
         EventDispatcher.AddListener(GlobalEventsName.Events_Receive_CashRedPacket, CashRedPacket);
@@ -674,9 +674,9 @@ public class UICtrlGame : UICtrlBase
         EventDispatcher.AddListener<bool>(GlobalEventsName.Events_Receive_ShowLotteryState, ShowLotteryState);
         EventDispatcher.AddListener(GlobalEventsName.Events_Receive_OnReceiveCoinBtnShow, OnReceiveCoinBtnShow);
         EventDispatcher.AddListener(GlobalEventsName.Events_Receive_OnReceiveCoinBtnHide, OnReceiveCoinBtnHide);
-        EventDispatcher.AddListener<float>(GlobalEventsName.Events_Receive_OnBonusDogsEntrance, OnShowBounsDogsBtn);
+        EventDispatcher.AddListener<float>(GlobalEventsName.Events_Receive_OnBonusDogsEntrance, OnShowBonusDogsBtn);
         EventDispatcher.AddListener<float>(GlobalEventsName.Events_Receive_OnBonusDogsCollectAni, OnShowBonusDogsCollectAni);
-        EventDispatcher.AddListener(GlobalEventsName.Events_Recerve_OnHideBonusDogsEntrance, OnHideBonusDogsEntrance);
+        EventDispatcher.AddListener(GlobalEventsName.Events_Receive_OnHideBonusDogsEntrance, OnHideBonusDogsEntrance);
 
         EventDispatcher.AddListener(GlobalEventsName.Events_GuideReceiveBtnClick, GuideReceiveMoneyBtnClick);
         EventDispatcher.AddListener(GlobalEventsName.Events_GuideDailyMissionBtnClick, GuideDailyMissionBtnClick);
@@ -752,7 +752,7 @@ public class UICtrlGame : UICtrlBase
         EventDispatcher.RemoveListener(GlobalEventsName.Events_EnterGame, OnEnterGame);
         EventDispatcher.RemoveListener(GlobalEventsName.Events_ReLoadingGame, OnReLoadingGame);
         EventDispatcher.RemoveListener(GlobalEventsName.Events_CloseGuide, CloseGuide);
-        EventDispatcher.RemoveListener(GlobalEventsName.Events_DestroyBlokcer, OnBlockerDestroy);
+        EventDispatcher.RemoveListener(GlobalEventsName.Events_DestroyBlocker, OnBlockerDestroy);
         EventDispatcher.RemoveListener(GlobalEventsName.Events_Receive_ShowFloatTreasureBox, ShowFloatTreasureBox);
         EventDispatcher.RemoveListener<long>(GlobalEventsName.Events_Receive_RefreshCoinValue, RefreshCoinValue);
         EventDispatcher.RemoveListener(GlobalEventsName.Events_Receive_CashRedPacket, CashRedPacket);
@@ -765,9 +765,9 @@ public class UICtrlGame : UICtrlBase
         EventDispatcher.RemoveListener<bool>(GlobalEventsName.Events_Receive_ShowLotteryState, ShowLotteryState);
         EventDispatcher.RemoveListener(GlobalEventsName.Events_Receive_OnReceiveCoinBtnShow, OnReceiveCoinBtnShow);
         EventDispatcher.RemoveListener(GlobalEventsName.Events_Receive_OnReceiveCoinBtnHide, OnReceiveCoinBtnHide);
-        EventDispatcher.RemoveListener<float>(GlobalEventsName.Events_Receive_OnBonusDogsEntrance, OnShowBounsDogsBtn);
+        EventDispatcher.RemoveListener<float>(GlobalEventsName.Events_Receive_OnBonusDogsEntrance, OnShowBonusDogsBtn);
         EventDispatcher.RemoveListener<float>(GlobalEventsName.Events_Receive_OnBonusDogsCollectAni, OnShowBonusDogsCollectAni);
-        EventDispatcher.RemoveListener(GlobalEventsName.Events_Recerve_OnHideBonusDogsEntrance, OnHideBonusDogsEntrance);
+        EventDispatcher.RemoveListener(GlobalEventsName.Events_Receive_OnHideBonusDogsEntrance, OnHideBonusDogsEntrance);
 
         EventDispatcher.RemoveListener(GlobalEventsName.Events_GuideReceiveBtnClick, GuideReceiveMoneyBtnClick);
         EventDispatcher.RemoveListener(GlobalEventsName.Events_GuideDailyMissionBtnClick, GuideDailyMissionBtnClick);
@@ -838,7 +838,7 @@ public class UICtrlGame : UICtrlBase
         {
             RedPackageRain_TimeCount_obj.SetActive(true);
             RedPackageRain_ReceiveSignal_obj.SetActive(false);
-            m_RedPacketTotolSeconds = totalSeconds;
+            m_RedPacketTotalSeconds = totalSeconds;
             m_RedPacketRainTimecountSwitch = true;
         }
         else
@@ -866,7 +866,7 @@ public class UICtrlGame : UICtrlBase
     {
         RedPackageRain_TimeCount_obj.SetActive(false);
         RedPackageRain_ReceiveSignal_obj.SetActive(true);
-        m_RedPacketTotolSeconds = 0;
+        m_RedPacketTotalSeconds = 0;
         m_RedPacketRainTimecountSwitch = false;
         AndroidManager.RedPacketRainComplete();
     }
@@ -896,7 +896,7 @@ public class UICtrlGame : UICtrlBase
         AndroidManager.GoToBonusDog();
     }
 
-    public void OnShowBounsDogsBtn(float value)
+    public void OnShowBonusDogsBtn(float value)
     {
         BonusDogsEntrance_obj.SetActive(true);
         BonusDogsEntranceValue_txt.text = value.ToString();

@@ -174,7 +174,7 @@ public class AndroidReceiver : MonoBehaviour
 
     public void HideBonusDogsEntrance()
     {
-        EventDispatcher.Notify(GlobalEventsName.Events_Recerve_OnHideBonusDogsEntrance);
+        EventDispatcher.Notify(GlobalEventsName.Events_Receive_OnHideBonusDogsEntrance);
     }
 
     public void ShowDailyTaskGuide()

@@ -57,7 +57,7 @@ public class FallingAnimation
 
     void TryFallingNext ()
     {
-		Tiled next = m_DestTiled.Nextiled;
+		Tiled next = m_DestTiled.NextTiled;
     	if (m_IsMoveCol) {
     		m_MoveTimes--;
     		if (m_MoveTimes <= 0) {

@@ -4,7 +4,7 @@
 public static class GlobalEventsName
 {
     public const string Events_CloseGuide = "Events_CloseGuide";
-    public const string Events_DestroyBlokcer = "Events_DestroyBlokcer";
+    public const string Events_DestroyBlocker = "Events_DestroyBlocker";
     public const string Events_EnterGame = "Events_EnterGame";
     public const string Events_GuideDailyMissionBtnClick = "Events_GuideDailyMissionBtnClick";
     public const string Events_GuideReceiveBtnClick = "Events_GuideReceiveBtnClick";
@@ -48,7 +48,7 @@ public static class GlobalEventsName
     public const string Events_Receive_ShowDailyTaskGuide = "Events_Receive_ShowDailyTaskGuide";
     public const string Events_Receive_ShowFloatTreasureBox = "Events_Receive_ShowFloatTreasureBox";
     public const string Events_Receive_ShowLotteryState = "Events_Receive_ShowLotteryState";
-    public const string Events_Recerve_OnHideBonusDogsEntrance = "Events_Recerve_OnHideBonusDogsEntrance";
+    public const string Events_Receive_OnHideBonusDogsEntrance = "Events_Receive_OnHideBonusDogsEntrance";
     public const string Events_ShowHint = "Events_ShowHint";
     public const string Events_ShowSuccessHint = "Events_ShowSuccessHint";
 }

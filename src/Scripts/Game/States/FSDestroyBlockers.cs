@@ -88,9 +88,9 @@ public class FSDestroyBlockers : FSBase
 
         }
         FallingManager.Instance.RemoveTiledCache(LevelManager.Instance.ClickTiled);
-		if (User.Instance.GetShowEffectGuide (type) == 0 && !LevelManager.Instance.IsShowEffectGuid && !LevelManager.Instance.IsShowPropTips) {
+		if (User.Instance.GetShowEffectGuide (type) == 0 && !LevelManager.Instance.IsShowEffectGuide && !LevelManager.Instance.IsShowPropTips) {
 			User.Instance.SetShowEffectGuide (type, 1);
-			LevelManager.Instance.IsShowEffectGuid = true;
+			LevelManager.Instance.IsShowEffectGuide = true;
 			User.Instance.OnShowEffectGuide (type);
 			User.Instance.GuideType = ENGuideType.enEffect;
 			UIManager.Instance.OpenUI<UICtrlEffectGuid>(type);
@@ -123,7 +123,7 @@ public class FSDestroyBlockers : FSBase
 			LevelManager.Instance.AddCore (add);
 			//分指数飞
 			LevelManager.Instance.ShowCore (LevelManager.Instance.DestroyBaseTileds, LevelManager.Instance.DestroyEffectTileds, LevelManager.DES_BASE_SCORE * blockerNum, LevelManager.Instance.DesEffectScore);
-			EventDispatcher.Notify (GlobalEventsName.Events_DestroyBlokcer);
+			EventDispatcher.Notify (GlobalEventsName.Events_DestroyBlocker);
 		}
 		// 破坏完成之后再执行检查道具生效
         var propOptimizeInfoData = User.Instance.PropOptimizeInfoData;

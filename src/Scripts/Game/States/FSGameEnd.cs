@@ -94,7 +94,7 @@ public class FSGameEnd : FSBase
 			yield return m_Interval;
 		}
 
-		EventDispatcher.Notify (GlobalEventsName.Events_DestroyBlokcer);
+		EventDispatcher.Notify (GlobalEventsName.Events_DestroyBlocker);
 		if (m_DestroyTileds.Count > 0 && m_DestroyTileds.Count < 6) {
 			LevelManager.Instance.ShowCore (m_DestroyTileds, null, add / m_DestroyTileds.Count, 0);
 			yield return new WaitForSeconds(0.15f + m_DestroyTileds.Count * 0.08f);

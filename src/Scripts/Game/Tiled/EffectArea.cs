@@ -16,9 +16,9 @@ public class EffectArea : EffectBase
 	/// </summary>
 	List<EffectBase> m_Chains = new List<EffectBase> ();
 
-	override public void Reset (Tiled orgin, Action callback)
+	override public void Reset (Tiled origin, Action callback)
 	{
-		base.Reset (orgin, callback);
+		base.Reset (origin, callback);
 		m_Timer = 0;
 		m_IsFinish = false;
 		m_Chains.Clear ();
@@ -30,12 +30,12 @@ public class EffectArea : EffectBase
 		base.OnStart ();
 		int reach = LevelManager.Instance.ComposeDatas [(int)m_EffectType].CrushInfo;
 		TiledMap map = LevelManager.Instance.Map;
-		for (int row = m_Orgin.Row - reach; row <= m_Orgin.Row + reach; row++) {
-			for (int col = m_Orgin.Col - reach; col <= m_Orgin.Col + reach; col++) {
+		for (int row = m_Origin.Row - reach; row <= m_Origin.Row + reach; row++) {
+			for (int col = m_Origin.Col - reach; col <= m_Origin.Col + reach; col++) {
 				Tiled tiled = map.GetTiled (row, col);
 				if (tiled == null || tiled.Blocker == null || tiled.Blocker.IsMarkDestroy)
 					continue;
-				if (tiled == m_Orgin)
+				if (tiled == m_Origin)
 					m_IsRecordSelf = true;
 				else if (tiled.Blocker.IsEffectBlocker ()) {
 					LevelManager.Instance.DestroyEffectTileds.Add (tiled);

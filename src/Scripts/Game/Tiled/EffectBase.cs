@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// </summary>
 public abstract class EffectBase
 {
-	protected Tiled m_Orgin;
+	protected Tiled m_Origin;
 	protected List<Blocker> m_Blockers = new List<Blocker> ();
 	protected ENBlockerType m_EffectType;
 	/// <summary>
@@ -17,9 +17,9 @@ public abstract class EffectBase
 
 	public ENBlockerType EffectType { get { return m_EffectType; } }
 
-	public virtual void Reset (Tiled orgin, Action callback)
+	public virtual void Reset (Tiled origin, Action callback)
 	{
-		m_Orgin = orgin;
+		m_Origin = origin;
 		m_CallBack = callback;
 		m_Blockers.Clear ();
 		m_IsRecordSelf = false;
@@ -53,6 +53,6 @@ public abstract class EffectBase
 	protected void SetDestroyInfo ()
 	{
 		if (m_IsRecordSelf)
-			LevelManager.Instance.DestroyEffectTileds.Add (m_Orgin);
+			LevelManager.Instance.DestroyEffectTileds.Add (m_Origin);
 	}
 }

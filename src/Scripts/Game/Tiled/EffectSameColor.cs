@@ -21,9 +21,9 @@ public class EffectSameColor : EffectBase
 	List<SameColorLightEffect> m_AllLineParticle = new List<SameColorLightEffect>();
 	GameObject m_SameColorStart;
 
-	override public void Reset (Tiled orgin, Action callback)
+	override public void Reset (Tiled origin, Action callback)
 	{
-		base.Reset(orgin, callback);
+		base.Reset(origin, callback);
 		m_StartSwitch = false;
 		m_PlaySwitch = false;
 		m_FinishSwitch = false;
@@ -39,26 +39,26 @@ public class EffectSameColor : EffectBase
 	{
 		base.OnStart ();
 		//销毁要爆炸的棋子
-		CheckDestroyTileds(m_Orgin, m_Blockers, LevelManager.Instance.DestroyCols);
+		CheckDestroyTileds(m_Origin, m_Blockers, LevelManager.Instance.DestroyCols);
 
 		m_StartSwitch = true;
 		m_Timer = 0;
 		m_SameColorStart = ResourcePool.Instance.Pop(GlobalResPath.SameColorDestroy);
-		m_SameColorStart.transform.position = m_Orgin.Position;
+		m_SameColorStart.transform.position = m_Origin.Position;
 		m_SameColorStart.SetActive(true);
 		CreateEffect ();
 		AudioManager.Instance.PlayLoopSound(ENSound.enSameColorCrusherStandby);
 	}
 
-	void CheckDestroyTileds (Tiled orign, List<Blocker> blockers, List<int> cols)
+	void CheckDestroyTileds (Tiled origin, List<Blocker> blockers, List<int> cols)
 	{
-		if(!orign.Blocker.IsMarkDestroy) {
+		if(!origin.Blocker.IsMarkDestroy) {
 			m_IsRecordSelf = true;
-			blockers.Add (orign.Blocker);
-			SetAttachmentType(orign);
-			orign.Blocker.MarkDestroy (m_EffectType);
-			if (!cols.Contains (orign.Col))
-				cols.Add (orign.Col);
+			blockers.Add (origin.Blocker);
+			SetAttachmentType(origin);
+			origin.Blocker.MarkDestroy (m_EffectType);
+			if (!cols.Contains (origin.Col))
+				cols.Add (origin.Col);
 		}
 
 		LevelManager.Instance.Map.GetMostColorBlockers(m_Mosts);
@@ -95,10 +95,10 @@ public class EffectSameColor : EffectBase
 			string path = GlobalResPath.SameColorLine;
 			GameObject obj = ResourcePool.Instance.Pop (path);
 			SameColorLightEffect effect = obj.GetComponent<SameColorLightEffect> ();
-			obj.transform.position = m_Orgin.Position;
+			obj.transform.position = m_Origin.Position;
 			obj.SetActive (true);
 			m_AllLineParticle.Add(effect);
-			effect.ShowEffects (m_Orgin.Position, target.Position, target.SelfTiled ,m_Mosts.Count * 0.08f, path, (Tiled tiled) => {
+			effect.ShowEffects (m_Origin.Position, target.Position, target.SelfTiled ,m_Mosts.Count * 0.08f, path, (Tiled tiled) => {
 				if(tiled.Blocker != null)
 				{
 					tiled.Blocker.PlaySameColorCrushShakeAnim();

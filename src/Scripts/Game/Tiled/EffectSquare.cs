@@ -12,13 +12,13 @@ public class EffectSquare : EffectBase
 	int m_LeftCount;
 
     List<SquareCrushBehaviour> m_SquareCrushList = new List<SquareCrushBehaviour>();
-	List<GameObject> m_SauareArtRootList = new List<GameObject>();
+	List<GameObject> m_SquareArtRootList = new List<GameObject>();
     List<GameObject> m_TargetEffect_ObjList = new List<GameObject>();
 	private bool m_PlayBangEffect = false;
 
-	override public void Reset (Tiled orgin, Action callback)
+	override public void Reset (Tiled origin, Action callback)
 	{
-		base.Reset(orgin, callback);
+		base.Reset(origin, callback);
 		m_IsFinish = false;
 		m_Count = 0;
 		m_LeftCount = 0;
@@ -32,23 +32,23 @@ public class EffectSquare : EffectBase
 	{
 		base.OnStart ();
 		//销毁要爆炸的棋子
-		CheckDestroyTileds(m_Orgin, LevelManager.Instance.DestroyCols);
+		CheckDestroyTileds(m_Origin, LevelManager.Instance.DestroyCols);
 		//自身直接销毁
-		m_Orgin.Blocker.Destroy ();
+		m_Origin.Blocker.Destroy ();
 
 		CreateEffect ();
 		AudioManager.Instance.PlayDestroySound(ENSound.enSquareStart);
 	}
 
-	void CheckDestroyTileds (Tiled orign, List<int> cols)
+	void CheckDestroyTileds (Tiled origin, List<int> cols)
 	{
-		if(!orign.Blocker.IsMarkDestroy) {
+		if(!origin.Blocker.IsMarkDestroy) {
 			m_IsRecordSelf = true;
-			m_Blockers.Add (orign.Blocker);
-			SetAttachmentType(orign);
-			orign.Blocker.MarkDestroy (m_EffectType);
-			if (!cols.Contains (orign.Col))
-				cols.Add (orign.Col);
+			m_Blockers.Add (origin.Blocker);
+			SetAttachmentType(origin);
+			origin.Blocker.MarkDestroy (m_EffectType);
+			if (!cols.Contains (origin.Col))
+				cols.Add (origin.Col);
 		}
 
 		Tiled[] tiledArray = LevelManager.Instance.Map.TiledArray;
@@ -92,8 +92,8 @@ public class EffectSquare : EffectBase
 		if (m_Count > 0) {
 			for (int i = 0; i < m_FlyBlocker.Count; i++) {
 				GameObject obj = ResourcePool.Instance.Pop (GlobalResPath.SquareArtRoot);
-				obj.transform.position = m_Orgin.Position;
-				m_SauareArtRootList.Add(obj);
+				obj.transform.position = m_Origin.Position;
+				m_SquareArtRootList.Add(obj);
                 SquareCrushBehaviour effect = obj.GetComponent<SquareCrushBehaviour>();
                 m_SquareCrushList.Add(effect);
                 OnSetFlyEffectData(m_SquareCrushList[i], m_FlyBlocker[i].SelfTiled, i);
@@ -129,7 +129,7 @@ public class EffectSquare : EffectBase
 			m_PlayBangEffect = true;
 			GameObject bangNormal = ResourcePool.Instance.Pop(GlobalResPath.SquareNormalBang);
 			bangNormal.SetActive(true);
-			bangNormal.transform.position = m_Orgin.Position;
+			bangNormal.transform.position = m_Origin.Position;
 			ResourcePool.Instance.Push(GlobalResPath.SquareNormalBang, bangNormal, 1f);
 		}
     }
@@ -159,9 +159,9 @@ public class EffectSquare : EffectBase
 	{
 		m_IsFinish = true;
 
-		for(int i = 0; i < m_SauareArtRootList.Count; ++i)
+		for(int i = 0; i < m_SquareArtRootList.Count; ++i)
 		{
-			ResourcePool.Instance.Push(GlobalResPath.SquareArtRoot, m_SauareArtRootList[i], 0f);
+			ResourcePool.Instance.Push(GlobalResPath.SquareArtRoot, m_SquareArtRootList[i], 0f);
 		}
         for (int i = 0; i < m_TargetEffect_ObjList.Count; ++i)
         {
@@ -169,7 +169,7 @@ public class EffectSquare : EffectBase
         }
 
         m_TargetEffect_ObjList.Clear();
-        m_SauareArtRootList.Clear();
+        m_SquareArtRootList.Clear();
         m_SquareCrushList.Clear();
 
 		if (m_CallBack != null)

@@ -12,6 +12,6 @@ public class ShowScore : MonoBehaviour
 	{
 		Score_txt.text = "+" + score;
 		LevelManager.Instance.AddCore (score);
-		EventDispatcher.Notify (GlobalEventsName.Events_DestroyBlokcer);
+		EventDispatcher.Notify (GlobalEventsName.Events_DestroyBlocker);
 	}
 }

@@ -31,7 +31,7 @@ public class Tiled
 	/// <summary>
 	/// 下落方向上的下一个格子
 	/// </summary>
-	public Tiled Nextiled { get { return GetNeighborBottom (); } }
+	public Tiled NextTiled { get { return GetNeighborBottom (); } }
 
 	public Tiled GetNeighborLeft ()
 	{

@@ -385,7 +385,7 @@ public class User
             }
         }
 
-        LevelManager.Instance.OnCheckCreateRedBacket(isNeedGuide);
+        LevelManager.Instance.OnCheckCreateRedPacket(isNeedGuide);
     }
 
     private ShowCoinPropData m_ShowCoinPropData;

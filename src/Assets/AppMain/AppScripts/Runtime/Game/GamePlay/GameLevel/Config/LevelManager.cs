@@ -72,12 +72,12 @@ public class LevelManager
     public Blocker RedPacketBlocker { get => m_RedPacketBlocker; set => m_RedPacketBlocker = value; }
     public Blocker CoinBlocker { get => m_CoinBlocker; set => m_CoinBlocker = value; }
     public Blocker DailyChestBlocker { get => m_DailyChestBlocker; set => m_DailyChestBlocker = value; }
-    private bool m_DalyFlySwitch;
-    private float m_DalyFlyTimer;
+    private bool m_DelayFlySwitch;
+    private float m_DelayFlyTimer;
     /// <summary>
     /// 加载动画时长
     /// </summary>
-    private float m_DalyFlyTime = 1.25f;
+    private float m_DelayFlyTime = 1.25f;
     private List<Blocker> m_AllBlockers = new List<Blocker>();
     //-----------------------------【宝箱】---------------------------------
     private Blocker m_RedPacketBlocker;
@@ -163,10 +163,10 @@ public class LevelManager
     /// 标志即表明首次展示过了
     /// </summary>
     private bool m_IsShowPropTips;
-    private bool m_IsShowEffectGuid;
+    private bool m_IsShowEffectGuide;
     public List<EffectBase> Effects { get => m_Effects; set => m_Effects = value; }
     public bool IsShowPropTips { get => m_IsShowPropTips; set => m_IsShowPropTips = value; }
-    public bool IsShowEffectGuid { get => m_IsShowEffectGuid; set => m_IsShowEffectGuid = value; }
+    public bool IsShowEffectGuide { get => m_IsShowEffectGuide; set => m_IsShowEffectGuide = value; }
     //-----------------------------【星级】---------------------------------
     private List<int> m_starScoreList = new List<int>();
     public List<int> StarScoreList => m_starScoreList;
@@ -212,7 +212,7 @@ public class LevelManager
         m_RedPacketBlocker = null;
         m_CoinBlocker = null;
         m_DailyChestBlocker = null;
-        m_IsShowEffectGuid = false;
+        m_IsShowEffectGuide = false;
         m_CurEffectCount = 0;
         m_CurSameColorCount = 0;
         CurComposeCounts[101] = 0;
@@ -354,8 +354,8 @@ public class LevelManager
     private void FlyAnima()
     {
         m_IsFlyMap = true;
-        m_DalyFlySwitch = User.Instance.EffectOptimizeInfoData.level_show_switch && User.Instance.MaxLevel > 2;
-        m_DalyFlyTimer = 0;
+        m_DelayFlySwitch = User.Instance.EffectOptimizeInfoData.level_show_switch && User.Instance.MaxLevel > 2;
+        m_DelayFlyTimer = 0;
         m_FlyDir = (Vector3.zero - CameraManager.Instance.Camera2D.transform.localPosition).normalized;
     }
 
@@ -431,15 +431,15 @@ public class LevelManager
     {
         if (m_IsFlyMap)
         {
-            if (m_DalyFlySwitch)
+            if (m_DelayFlySwitch)
             {
-                if (m_DalyFlyTimer >= m_DalyFlyTime)
+                if (m_DelayFlyTimer >= m_DelayFlyTime)
                 {
-                    m_DalyFlySwitch = false;
+                    m_DelayFlySwitch = false;
                 }
                 else
                 {
-                    m_DalyFlyTimer += Time.deltaTime;
+                    m_DelayFlyTimer += Time.deltaTime;
                     return;
                 }
             }
@@ -868,7 +868,7 @@ public class LevelManager
     /// <summary>
     /// 检查是否能生成红包
     /// </summary>
-    public void OnCheckCreateRedBacket(bool needGuid)
+    public void OnCheckCreateRedPacket(bool needGuide)
     {
         if (m_RedPacketBlocker != null)
         {
@@ -911,7 +911,7 @@ public class LevelManager
         m_RedPacketBlocker = m_AllBlockers[index];
         m_RedPacketBlocker.CreateAttachment(ENCollectType.enRedPacket);
         AndroidManager.RedPacketCreateResult(1);
-        if (needGuid)
+        if (needGuide)
         {
             User.Instance.GuideType = ENGuideType.enRedPacket;
             UIManager.Instance.OpenUI<UICtrlGuide>(m_RedPacketBlocker.Position, ENGuideType.enRedPacket, m_RedPacketBlocker.SelfTiled.Col <= 5);
@@ -919,7 +919,7 @@ public class LevelManager
         }
     }
 
-    public void OnCheckCreateCoin(bool needGuid)
+    public void OnCheckCreateCoin(bool needGuide)
     {
         if (m_CoinBlocker != null)
         {
@@ -956,7 +956,7 @@ public class LevelManager
         m_CoinBlocker.CreateAttachment(ENCollectType.enCoin);
     }
 
-    public void OnCheckDailyChest(bool needGuid)
+    public void OnCheckDailyChest(bool needGuide)
     {
         if (m_DailyChestBlocker != null)
         {
