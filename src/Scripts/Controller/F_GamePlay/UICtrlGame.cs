@@ -704,7 +704,7 @@ public class UICtrlGame : UICtrlBase
         EventDispatcher.AddListener(GlobalEventsName.Events_Receive_OnShowStorageCoinBubbleEvent, OnReceivePiggyDialogEvent);
         EventDispatcher.AddListener(GlobalEventsName.Events_Receive_OnShowCollectStorageCoinAnimEventData, OnReceivePiggyFlyCoinEvent);
         EventDispatcher.AddListener(GlobalEventsName.Events_OnGetMoneyBtnAniStop, OnCloseGetMoneyAni);
-        EventDispatcher.AddListener(GlobalEventsName.Events_OnQuickFlyEffectDone, AsyncCoinCount);
+        EventDispatcher.AddListener(GlobalEventsName.Events_OnQuickFlyEffectDone, SyncCoinCount);
         if (GetmoneyOptimizeMono!= null)
         {
             GetmoneyOptimizeMono.Init();
@@ -793,7 +793,7 @@ public class UICtrlGame : UICtrlBase
         EventDispatcher.RemoveListener(GlobalEventsName.Events_OnGetMoneyBtnAniStop, OnCloseGetMoneyAni);
         EventDispatcher.RemoveListener(GlobalEventsName.Events_OnBubbleGuideChangeSorting, OnBubbleGuide);
         EventDispatcher.RemoveListener(GlobalEventsName.Events_OnBubbleGuideResetSorting, OnBubbleGuideDone);
-        EventDispatcher.RemoveListener(GlobalEventsName.Events_OnQuickFlyEffectDone, AsyncCoinCount);
+        EventDispatcher.RemoveListener(GlobalEventsName.Events_OnQuickFlyEffectDone, SyncCoinCount);
         if (GetmoneyOptimizeMono != null)
         {
             GetmoneyOptimizeMono.OnQuit();
@@ -1174,13 +1174,13 @@ public class UICtrlGame : UICtrlBase
         switch (guideType)
         {
             case ENGuideType.enWeak_Destory:
-                int tiled = LevelManager.Instance.Map.CheckEnd();
-                if (tiled == -1)
+                int index = LevelManager.Instance.Map.CheckEnd();
+                if (index == -1)
                 {
                     User.Instance.GuideType = ENGuideType.enNone;
                     return;
                 }
-                pos = Utils.Get2DRectPos(RootRect, LevelManager.Instance.Map.GetTiled(tiled).Position);
+                pos = Utils.Get2DRectPos(RootRect, LevelManager.Instance.Map.GetTiled(index).Position);
                 break;
             case ENGuideType.enWeak_PropCoin:
                 if (LevelManager.Instance.CoinBlocker == null)
@@ -1436,7 +1436,7 @@ public class UICtrlGame : UICtrlBase
         }
     }
 
-    public void AsyncCoinCount()
+    public void SyncCoinCount()
     {
         int rewardValue = User.Instance.ShowQuickCoinRewardAnimEventData.reward_value;
         int coinCount = int.Parse(Coin_Text.text) + rewardValue;

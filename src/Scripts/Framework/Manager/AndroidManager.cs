@@ -245,9 +245,9 @@ public static class AndroidManager
     }
 
     /// <summary>告知 App：生成了一个道具</summary>
-    public static void PropCreate(int propType, int curIndex, int lastBlocker)
+    public static void PropCreate(int propType, int curIndex, int lastBlockerNum)
     {
-        Call("PropCreate", propType, curIndex, lastBlocker);
+        Call("PropCreate", propType, curIndex, lastBlockerNum);
     }
 
     /// <summary>告知 App：红包生成结果：1 已生成，2 方块数不足，3 已有红包，4 无可用方块</summary>

@@ -96,7 +96,7 @@ public class FSDestroyBlockers : FSBase
 			UIManager.Instance.OpenUI<UICtrlEffectGuid>(type);
 		}
 
-        AndroidManager.PropCreate((int)type-1, LevelManager.Instance.CurComposeEffect?.CurIndex ?? 0,LevelManager.Instance.CurComposeEffect?.LastBlocker??0);
+        AndroidManager.PropCreate((int)type-1, LevelManager.Instance.CurComposeEffect?.CurIndex ?? 0,LevelManager.Instance.CurComposeEffect?.LastBlockerNum??0);
     }
 
 

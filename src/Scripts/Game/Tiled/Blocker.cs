@@ -19,7 +19,7 @@ public class Blocker : MonoBehaviour
 	bool m_IsMarkDestroy;
 	ENCollectType m_AttachmentType;
 	int m_CurIndex;
-	int m_LastBlocker;
+	int m_LastBlockerNum;
 
 	public int ID { get { return m_ID; } }
 	public ENBlockerType BlockerType { get { return m_BlockerType; } }
@@ -32,7 +32,7 @@ public class Blocker : MonoBehaviour
 	/// <summary>
 	/// 特效方块：合成时棋盘上剩余的方块数
 	/// </summary>
-	public int LastBlocker { get { return m_LastBlocker; } }
+	public int LastBlockerNum { get { return m_LastBlockerNum; } }
 	public Tiled SelfTiled { get; set; }
 
 	public Vector3 LocalPosition
@@ -43,13 +43,13 @@ public class Blocker : MonoBehaviour
 
 	public Vector3 Position { get { return transform.position; } }
 
-	public void Init (int id, Tiled tiled, int curIndex, int lastBlocker)
+	public void Init (int id, Tiled tiled, int curIndex, int lastBlockerNum)
 	{
 		m_ID = id;
 		// 101,102,103 -> enArea(3), enSameColor(4), enSquare(5)
 		m_BlockerType = id > 100 ? (ENBlockerType)(id - 98) : ENBlockerType.enBase;
 		m_CurIndex = curIndex;
-		m_LastBlocker = lastBlocker;
+		m_LastBlockerNum = lastBlockerNum;
 		m_IsMarkDestroy = false;
 		m_AttachmentType = ENCollectType.enNone;
 		SelfTiled = tiled;

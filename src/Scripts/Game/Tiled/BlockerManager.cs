@@ -23,17 +23,17 @@ public class BlockerManager
 	{
 		LevelManager level = LevelManager.Instance;
 		int curIndex = 0;
-		int lastBlocker = 0;
+		int lastBlockerNum = 0;
 		if (id > 100) {
 			level.CurEffectCount++;
 			if (id == 102)
 				level.CurSameColorCount++;
 			curIndex = ++level.CurComposeCounts [id];
-			lastBlocker = level.Map.GetLastBlockerNum ();
+			lastBlockerNum = level.Map.GetLastBlockerNum ();
 		}
 		Blocker blocker = ResourcePool.Instance.Pop (GlobalResPath.Blocker).GetComponent<Blocker> ();
 		blocker.transform.SetParent (level.Map.Root, false);
-		blocker.Init (id, at, curIndex, lastBlocker);
+		blocker.Init (id, at, curIndex, lastBlockerNum);
 		blocker.gameObject.SetActive (true);
 		return blocker;
 	}

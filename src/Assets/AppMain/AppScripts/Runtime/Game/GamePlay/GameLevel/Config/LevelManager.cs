@@ -492,12 +492,12 @@ public class LevelManager
         {
             return;
         }
-        int num = m_Map.CheckEnd();
-        if (num == -1)
+        int index = m_Map.CheckEnd();
+        if (index == -1)
         {
             return;
         }
-        Tiled guideTiled = m_Map.GetTiled(num);
+        Tiled guideTiled = m_Map.GetTiled(index);
         if (guideTiled == null || guideTiled.Blocker == null)
         {
             return;
