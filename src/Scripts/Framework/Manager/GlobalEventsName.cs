@@ -25,6 +25,7 @@ public static class GlobalEventsName
     public const string Events_Receive_OnBonusDogsEntrance = "Events_Receive_OnBonusDogsEntrance";
     public const string Events_Receive_OnGetRankInfoEvent = "Events_Receive_OnGetRankInfoEvent";
     public const string Events_Receive_OnGetSoundConfigEvent = "Events_Receive_OnGetSoundConfigEvent";
+    public const string Events_Receive_OnHideBonusDogsEntrance = "Events_Receive_OnHideBonusDogsEntrance";
     public const string Events_Receive_OnLimitTimeActivityEvent = "Events_Receive_OnLimitTimeActivityEvent";
     public const string Events_Receive_OnLoadNextLevel = "Events_Receive_OnLoadNextLevel";
     public const string Events_Receive_OnLuckyBagEvent = "Events_Receive_OnLuckyBagEvent";
@@ -48,7 +49,6 @@ public static class GlobalEventsName
     public const string Events_Receive_ShowDailyTaskGuide = "Events_Receive_ShowDailyTaskGuide";
     public const string Events_Receive_ShowFloatTreasureBox = "Events_Receive_ShowFloatTreasureBox";
     public const string Events_Receive_ShowLotteryState = "Events_Receive_ShowLotteryState";
-    public const string Events_Receive_OnHideBonusDogsEntrance = "Events_Receive_OnHideBonusDogsEntrance";
     public const string Events_ShowHint = "Events_ShowHint";
     public const string Events_ShowSuccessHint = "Events_ShowSuccessHint";
 }
